@@ -25,6 +25,105 @@ namespace GalveRen
             this.Connection = connection;
         }
     }
+    public delegate void ExpressDeviceEvent(ExpressDeviceArgs e);
+
+    /// <summary>
+    /// Keeps the program's recorder connections: the Express on its serial port (always present,
+    /// connected when a recorder is plugged in) and the ExpressBootloader while one is plugged
+    /// in. frmMain hands it every WM_DEVICECHANGE.
+    /// </summary>
+    class DeviceManager : IDisposable
+    {
+        private static DeviceManager instance;
+
+        public static DeviceManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                    instance = new DeviceManager();
+                return instance;
+            }
+        }
+
+        public static void Destroy()
+        {
+            if (instance != null)
+                instance.Dispose();
+            instance = null;
+        }
+
+        public Express Express { get; private set; }
+        public ExpressBootloader ExpressBootloader { get; private set; }
+
+        /// <summary>
+        /// Raised after a device change has been handled, on the thread that handled it.
+        /// </summary>
+        public event EventHandler DeviceChanged;
+
+        private DeviceManager()
+        {
+            Express = new Express();
+            ExpressBootloader.AvailableDevice += bootloader_available;
+            connect_express();
+            string[] bootloaders = ExpressBootloader.GetDevices();
+            if (bootloaders != null && bootloaders.Length > 0)
+                bootloader_available(new ExpressDeviceArgs("Express", bootloaders[0]));
+        }
+
+        private void connect_express()
+        {
+            if (Express.Connected)
+                return;
+            foreach (string port in Express.FindExpressPorts())
+            {
+                try
+                {
+                    Express.Connect(port);
+                    return;
+                }
+                catch { }
+            }
+        }
+
+        private void bootloader_available(ExpressDeviceArgs e)
+        {
+            if (ExpressBootloader != null)
+                return;
+            try
+            {
+                ExpressBootloader = new ExpressBootloader(e.Connection);
+            }
+            catch { }
+        }
+
+        public void DeviceChange(Message m)
+        {
+            ExpressBootloader.DeviceChange(m);
+            if (ExpressBootloader != null)
+            {
+                // CheckRemoval closes a bootloader whose device has gone.
+                ExpressBootloader.CheckRemoval();
+                if (!ExpressBootloader.Connected)
+                    ExpressBootloader = null;
+            }
+
+            Express.CheckPortRemoval();
+            connect_express();
+
+            if (DeviceChanged != null)
+                DeviceChanged(this, EventArgs.Empty);
+        }
+
+        public void Dispose()
+        {
+            ExpressBootloader.AvailableDevice -= bootloader_available;
+            Express.Dispose();
+            if (ExpressBootloader != null)
+                ExpressBootloader.Dispose();
+        }
+    }
+
     /// <summary>
     /// Percentage from Reprogram stays within 0 to 100; a failure is reported with 100 and the
     /// error text.
@@ -47,6 +146,8 @@ namespace GalveRen
     /// </summary>
     class ExpressBootloader : IDisposable
     {
+        public const int WM_DEVICECHANGE = NativeWindowMessages.WM_DEVICECHANGE;
+
         /// <summary>
         /// Get list of device connection strings (can be passed
         /// directly to constructor)

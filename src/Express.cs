@@ -247,7 +247,7 @@ namespace GalveRen
             lock (sync)
             {
                 //Discard any stale data
-                string stale_data = port.ReadExisting();
+                port.DiscardInBuffer();
 
                 try
                 {

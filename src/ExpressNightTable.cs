@@ -10,6 +10,10 @@ namespace GalveRen
 		public uint FreeSectors { get; set; }
 		public uint MaxSectors { get; set; }
 		public uint Sector { get; set; }
+		/// <summary>
+		/// Minutes east of UTC, e.g. 570 for +9:30.
+		/// </summary>
+		public short TimezoneMins { get; set; }
 
 		public ExpressNightTable() { }
 
@@ -27,7 +31,8 @@ namespace GalveRen
 			writer.Write((byte)250);
 			writer.Write((byte)10);
 			writer.Write((byte)255);
-			writer.Write((byte)255, 46);
+			writer.Write((ushort)TimezoneMins);
+			writer.Write((byte)255, 44);
 			// Whole days since 1 January 2000 with the time of day dropped, so 3 January 2000
 			// gives 2.
 			writer.Write((uint)Date.Subtract(new DateTime(2000, 1, 1)).TotalDays);

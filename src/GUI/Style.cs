@@ -81,6 +81,33 @@ namespace GalveRen.GUI {
 	}
 
 	/// <summary>
+	/// Themed TextBox following Anabat Colour Scheme
+	/// </summary>
+	class ThemedTextBox : TextBox {
+
+		/// <summary>
+		/// Create a new ThemedTextBox
+		/// </summary>
+		public ThemedTextBox()
+			: base() {
+			this.ForeColor = DefaultForeColor;
+			this.Font = new Font("Verdana", 10);
+		}
+
+		/// <summary>
+		/// Anabat Charcoal
+		/// </summary>
+		public static new Color DefaultForeColor { get { return Style.AnabatCharcoal; } }
+	}
+
+	/// <summary>
+	/// Button of the main window's menu; frmMain sets its look, and paints the highlight beside the
+	/// selected one.
+	/// </summary>
+	class MenuButton : Button {
+	}
+
+	/// <summary>
 	/// A Group of Controls that will be highlighted in the control highlight scheme
 	/// </summary>
 	class HighlightGroup : List<Control> {
@@ -99,6 +126,13 @@ namespace GalveRen.GUI {
 		/// Minimum Width
 		/// </summary>
 		public int MinWidth { get; set; }
+
+		/// <summary>
+		/// Add controls to the group
+		/// </summary>
+		public void AddRange(params Control[] controls) {
+			base.AddRange(controls);
+		}
 
 		/// <summary>
 		/// Calculates the total size of the group

@@ -256,12 +256,12 @@ namespace GalveRen.GUI
             Rectangle select = new Rectangle(btn.Right, (btn.Top + btn.Bottom) / 2,
                 pnlMenu.Right - btn.Right, 0);
             select.Inflate(0, 40);
-            e.Graphics.FillRectangle(new SolidBrush(GalveRen.GUI.Style.WelnovexGold),
+            e.Graphics.FillRectangle(new SolidBrush(GalveRen.GUI.Style.AnabatGold),
                 select);
 
             // 3 px strip down the panel's right edge.
             Rectangle border = new Rectangle(pnlMenu.Right - 3, 0, 3, pnlMenu.Height);
-            e.Graphics.FillRectangle(new SolidBrush(GalveRen.GUI.Style.WelnovexGold),
+            e.Graphics.FillRectangle(new SolidBrush(GalveRen.GUI.Style.AnabatGold),
                 border);
         }
 

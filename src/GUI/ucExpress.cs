@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using GalveRen.Properties;
-using Anabat;
 
 namespace GalveRen.GUI
 {

@@ -1,0 +1,30 @@
+/* STAND-IN for a USB serial port's modem lines: a pty has none, and Mono's SerialPort sets RTS
+ * and DTR through TIOCMGET/TIOCMSET/TIOCMBIS/TIOCMBIC, which fail there with ENOTTY. Loaded with
+ * LD_PRELOAD, this ioctl answers those requests with success when the real call fails so. */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <errno.h>
+#include <stdarg.h>
+#include <sys/ioctl.h>
+
+int ioctl(int fd, unsigned long request, ...)
+{
+    static int (*real_ioctl)(int, unsigned long, void *);
+    va_list args;
+    void *arg;
+    int result;
+
+    va_start(args, request);
+    arg = va_arg(args, void *);
+    va_end(args);
+    if (!real_ioctl)
+        real_ioctl = (int (*)(int, unsigned long, void *))dlsym(RTLD_NEXT, "ioctl");
+    result = real_ioctl(fd, request, arg);
+    if (result == -1 && errno == ENOTTY &&
+        (request == TIOCMGET || request == TIOCMSET || request == TIOCMBIS || request == TIOCMBIC)) {
+        if (request == TIOCMGET && arg)
+            *(int *)arg = 0;
+        return 0;
+    }
+    return result;
+}
