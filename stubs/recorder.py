@@ -173,7 +173,12 @@ class Recorder:
             if length is None or len(self.buffer) < length:
                 return
             cmd, self.buffer = self.buffer[:length].decode("ascii", "replace"), self.buffer[length:]
-            os.write(self.master, (self.answer(cmd) + "\r").encode("ascii"))
+            try:
+                reply = self.answer(cmd)
+            except (ValueError, IndexError):
+                reply = "?"
+            # An unknown command is answered with a bare "?".
+            os.write(self.master, (reply + ("" if reply == "?" else "\r")).encode("ascii"))
 
     # The bootloader's HID reports
 

@@ -38,6 +38,10 @@ namespace GalveRen.GUI
         {
             base.OnLoad(e);
             webBrowser1.DocumentText = Resources.GoogleMapsGeocode;
+            // A browser that has no page after a while can't show the map: offer typed coordinates.
+            Timer check = new Timer() { Interval = 2000 };
+            check.Tick += (sender, args) => { check.Stop(); if (webBrowser1.Document == null) no_internet(); };
+            check.Start();
         }
 
         /// <summary>

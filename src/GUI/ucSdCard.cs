@@ -109,7 +109,7 @@ namespace GalveRen.GUI
             // lblTitle
             //
             this.lblTitle.AutoSize = true;
-            this.lblTitle.Location = new Point(22, 20);
+            this.lblTitle.Location = new Point(22, 48);
             this.lblTitle.Name = "lblTitle";
             this.lblTitle.Text = "SD Cards - drop files here to copy them to the card selected";
             //
@@ -118,7 +118,7 @@ namespace GalveRen.GUI
             this.lstCards.AllowDrop = true;
             this.lstCards.Font = new Font("Verdana", 10F);
             this.lstCards.ForeColor = Style.AnabatCharcoal;
-            this.lstCards.Location = new Point(25, 56);
+            this.lstCards.Location = new Point(25, 80);
             this.lstCards.Name = "lstCards";
             this.lstCards.Size = new Size(560, 200);
             this.lstCards.DragEnter += new DragEventHandler(this.ucSdCard_DragEnter);
@@ -128,7 +128,7 @@ namespace GalveRen.GUI
             //
             this.lblStatus.AutoSize = true;
             this.lblStatus.Font = new Font("Verdana", 10F);
-            this.lblStatus.Location = new Point(22, 270);
+            this.lblStatus.Location = new Point(22, 294);
             this.lblStatus.Name = "lblStatus";
             //
             // ucSdCard
