@@ -33,19 +33,20 @@ namespace GalveRen.Tests
             return dir;
         }
 
-        public static Process Start(string program, string arguments)
+        public static Process Start(string program, string arguments, string devices = null)
         {
             var info = new ProcessStartInfo(program, arguments) { UseShellExecute = false, WorkingDirectory = Root };
-            info.EnvironmentVariables["GALVEREN_DEVICES"] = Devices;
+            info.EnvironmentVariables["GALVEREN_DEVICES"] = devices ?? Devices;
             return Process.Start(info);
         }
 
         /// <summary>
-        /// The stand-in recorder on /dev/ttyACM5, its state in a file of its own.
+        /// The stand-in recorder on /dev/ttyACM5, its state in a file of its own; in another devices
+        /// folder the program does not see its bootloader.
         /// </summary>
-        public static Process Recorder(string state, string options = "")
+        public static Process Recorder(string state, string options = "", string devices = null)
         {
-            return Start("python3", string.Format("stubs/recorder.py --port 5 --state {0} {1}", state, options));
+            return Start("python3", string.Format("stubs/recorder.py --port 5 --state {0} {1}", state, options), devices);
         }
 
         public static string RecorderState(string state)
@@ -58,7 +59,7 @@ namespace GalveRen.Tests
         /// </summary>
         public static void Stop(Process p)
         {
-            if (p.HasExited) return;
+            if (p == null || p.HasExited) return;
             Process.Start("kill", "-TERM " + p.Id).WaitForExit();
             p.WaitForExit(5000);
         }

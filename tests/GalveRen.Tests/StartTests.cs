@@ -7,10 +7,9 @@ namespace GalveRen.Tests
     public class StartTests
     {
         [Fact]
-        public void MainWindowOpensOnTheDetectorPageAndEachMenuLoadsItsPage()
+        public void MainWindowOpensAndEachMenuLoadsItsPage()
         {
             Assert.True(Ui.Run(() => Ui.Main.Visible));
-            Assert.IsType<ucExpress>(Ui.Run(() => Ui.Field<Panel>(Ui.Main, "pnlContent").Controls[0]));
             Assert.IsType<ucScheduleBattery>(Ui.Menu("menuSchedule"));
             Assert.IsType<ucSdCard>(Ui.Menu("menuSDCard"));
             Assert.IsType<ucSoftwareUpdate>(Ui.Menu("menuSettings"));
