@@ -23,6 +23,15 @@ namespace GalveRen.GUI
                 SelectedButton = button;
                 if (SelectionChanged != null) SelectionChanged(this, EventArgs.Empty);
             };
+            // A themed button takes its plain colours again when enabled, so the selection is shown anew.
+            button.EnabledChanged += (sender, e) => show();
+        }
+
+        private void show()
+        {
+            foreach (Button b in buttons.Keys)
+                if (b.Enabled)
+                    b.BackColor = b == selected ? Style.AnabatGold : Style.AnabatCharcoal;
         }
 
         public bool HasSelection { get { return selected != null; } }
@@ -33,8 +42,7 @@ namespace GalveRen.GUI
             set
             {
                 selected = value;
-                foreach (Button b in buttons.Keys)
-                    b.BackColor = b == selected ? Style.AnabatGold : Style.AnabatCharcoal;
+                show();
             }
         }
 

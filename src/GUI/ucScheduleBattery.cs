@@ -499,7 +499,7 @@ namespace GalveRen.GUI
                         return;
                     }
 
-                    txtTimezone.Text = string.Format("{0:d2}:{1:d2}", tz.Hours, tz.Minutes);
+                    txtTimezone.Text = string.Format("{0:d2}:{1:d2}", tz.Hours, Math.Abs(tz.Minutes));
                     lblTimezone.Text = name;
                 }));
         }
