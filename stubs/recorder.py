@@ -39,7 +39,7 @@ class Recorder:
         self.state_file = args.state or os.path.join(DEVICES, "recorder%d.json" % args.port)
         self.state = {"serial": "EX%05d" % (10001 + args.port), "hardware": "H2", "firmware": "V5.00",
                       "clock_offset": None, "timezone": 0, "mode": 0, "auto": 0, "sensitivity": 49,
-                      "divider": 8}
+                      "divider": 8, "battery_mv": 5600}
         if os.path.exists(self.state_file):
             self.state.update(json.load(open(self.state_file)))
         if self.state["clock_offset"] is None:
@@ -117,7 +117,7 @@ class Recorder:
         elif c == "h":
             return s["hardware"]
         elif c == "p":
-            return "5600"
+            return "%d" % s["battery_mv"]
         elif c == "t":
             d = self.clock() - EPOCH
             return "T%04X%02X%02X%02X" % (d.days, d.seconds // 3600, d.seconds // 60 % 60, d.seconds % 60)
