@@ -40,7 +40,8 @@ namespace GalveRen.GUI
             lstCards.Items.Clear();
             foreach (DriveInfo drive in DriveInfo.GetDrives().Where(d => d.IsReady))
                 lstCards.Items.Add(new Card(drive));
-            lstCards.SelectedIndex = Math.Max(0, lstCards.Items.Cast<Card>().ToList().FindIndex(c => c.Drive.Name == selected));
+            if (lstCards.Items.Count > 0)
+                lstCards.SelectedIndex = Math.Max(0, lstCards.Items.Cast<Card>().ToList().FindIndex(c => c.Drive.Name == selected));
         }
 
         /// <summary>
