@@ -81,7 +81,7 @@ namespace GalveRen.GUI {
 	}
 
 	/// <summary>
-	/// Themed TextBox following Anabat Colour Scheme
+	/// Themed TextBox following the colour scheme
 	/// </summary>
 	class ThemedTextBox : TextBox {
 
@@ -95,7 +95,7 @@ namespace GalveRen.GUI {
 		}
 
 		/// <summary>
-		/// Anabat Charcoal
+		/// Charcoal
 		/// </summary>
 		public static new Color DefaultForeColor { get { return Style.AnabatCharcoal; } }
 	}
