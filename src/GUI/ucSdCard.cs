@@ -7,8 +7,8 @@ using System.Windows.Forms;
 namespace GalveRen.GUI
 {
     /// <summary>
-    /// Lists the SD cards present (the computer's ready drives) and copies files dropped on the
-    /// page to the card selected.
+    /// Lists the SD cards present (the computer's ready drives, less the one the system runs from)
+    /// and copies files dropped on the page to the card selected.
     /// </summary>
     public class ucSdCard : UserControl, IMainContent
     {
@@ -38,7 +38,8 @@ namespace GalveRen.GUI
         {
             string selected = SelectedCard;
             lstCards.Items.Clear();
-            foreach (DriveInfo drive in DriveInfo.GetDrives().Where(d => d.IsReady))
+            string system = Path.GetPathRoot(typeof(object).Assembly.Location);
+            foreach (DriveInfo drive in DriveInfo.GetDrives().Where(d => d.IsReady && !string.Equals(d.Name, system, StringComparison.OrdinalIgnoreCase)))
                 lstCards.Items.Add(new Card(drive));
             if (lstCards.Items.Count > 0)
                 lstCards.SelectedIndex = Math.Max(0, lstCards.Items.Cast<Card>().ToList().FindIndex(c => c.Drive.Name == selected));

@@ -39,6 +39,13 @@ namespace GalveRen.Tests
         [Fact]
         public void CardsPutInAreListedAndFilesDroppedAreCopiedToTheOneSelected()
         {
+            string file = Path.Combine(Path.GetTempPath(), "DATA.DAT");
+            File.WriteAllBytes(file, new byte[1024 * 1024]);
+            var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+            Assert.DoesNotContain(listed(), x => x.StartsWith("/ "));
+            Ui.Run(() => Ui.Call(page, "ucSdCard_DragDrop", page, drop));
+            Assert.False(File.Exists("/DATA.DAT"));
+
             card("insert", card1);
             Assert.True(Standins.WaitFor(() => listed().Any(x => x.StartsWith("/media/" + card1))));
             card("insert", card2);
@@ -46,9 +53,6 @@ namespace GalveRen.Tests
 
             Ui.Run(() => Ui.Field<ListBox>(page, "lstCards").SelectedIndex = listed().ToList().FindIndex(x => x.StartsWith("/media/" + card2)));
             string before = listed().First(x => x.StartsWith("/media/" + card2));
-            string file = Path.Combine(Path.GetTempPath(), "DATA.DAT");
-            File.WriteAllBytes(file, new byte[1024 * 1024]);
-            var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
             Ui.Run(() => Ui.Call(page, "ucSdCard_DragDrop", page, drop));
 
             Assert.Equal(1024 * 1024, new FileInfo("/media/" + card2 + "/DATA.DAT").Length);
