@@ -159,6 +159,7 @@ namespace GalveRen.GUI
             lblAlert.Text = message;
             lblAlert.BackColor = colour;
             pnlAlert.Visible = true;
+            pnlAlert.BringToFront();
             // Only the latest alert's click handler is kept.
             alert_click = click;
         }
