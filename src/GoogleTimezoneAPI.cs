@@ -21,7 +21,6 @@ namespace GalveRen
             [DataMember] public double dstOffset;
             [DataMember] public double rawOffset;
             [DataMember] public string status;
-            [DataMember] public string timeZoneId;
             [DataMember] public string timeZoneName;
             [DataMember] public string errorMessage;
 
