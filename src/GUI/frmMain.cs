@@ -106,10 +106,11 @@ namespace GalveRen.GUI
             // store this separately. The stored value is used during form load to know
             // whether or not to maximise.
             GalveRen.Properties.Settings.Default.WindowMaximised = (WindowState == FormWindowState.Maximized);
-            // A maximised window's location is not its restore position, so it is not stored.
+            // A maximised window's location is not its restore position, so it is not stored. A
+            // minimised window's location is off-screen, so its restore position is stored instead.
             if (!GalveRen.Properties.Settings.Default.WindowMaximised)
             {
-                GalveRen.Properties.Settings.Default.WindowLocation = Location;
+                GalveRen.Properties.Settings.Default.WindowLocation = WindowState == FormWindowState.Minimized ? RestoreBounds.Location : Location;
             }
             GalveRen.Properties.Settings.Default.Save();
 
@@ -257,13 +258,14 @@ namespace GalveRen.GUI
             Rectangle select = new Rectangle(btn.Right, (btn.Top + btn.Bottom) / 2,
                 pnlMenu.Right - btn.Right, 0);
             select.Inflate(0, 40);
-            e.Graphics.FillRectangle(new SolidBrush(GalveRen.GUI.Style.AnabatGold),
-                select);
+            using (Brush gold = new SolidBrush(GalveRen.GUI.Style.AnabatGold))
+            {
+                e.Graphics.FillRectangle(gold, select);
 
-            // 3 px strip down the panel's right edge.
-            Rectangle border = new Rectangle(pnlMenu.Right - 3, 0, 3, pnlMenu.Height);
-            e.Graphics.FillRectangle(new SolidBrush(GalveRen.GUI.Style.AnabatGold),
-                border);
+                // 3 px strip down the panel's right edge.
+                Rectangle border = new Rectangle(pnlMenu.Right - 3, 0, 3, pnlMenu.Height);
+                e.Graphics.FillRectangle(gold, border);
+            }
         }
 
         public void GotoSchedule()
