@@ -1248,7 +1248,7 @@ namespace GalveRen.GUI
             this.trackSensitivity.LargeChange = 2;
             this.trackSensitivity.Location = new Point(180, 702);
             this.trackSensitivity.Margin = new Padding(0);
-            this.trackSensitivity.Maximum = 9;
+            this.trackSensitivity.Maximum = 10;
             this.trackSensitivity.Name = "trackSensitivity";
             this.trackSensitivity.Size = new Size(240, 32);
             this.trackSensitivity.TabIndex = 8;

@@ -93,6 +93,7 @@ namespace GalveRen.Tests
         {
             Func<string> serial = () => Ui.Run(() => Ui.Field<ThemedLabel>(page, "lblSerialNumber").Text);
             Assert.True(Standins.WaitFor(() => serial() == "EX10006"));
+            Express.Sensitivity = 255;
 
             Standins.Stop(recorder);
             Assert.True(Standins.WaitFor(() => serial() == "No Detector Found"));
@@ -102,6 +103,8 @@ namespace GalveRen.Tests
 
             recorder = Standins.Recorder(state);
             Assert.True(Standins.WaitFor(() => serial() == "EX10006"));
+            // The top level the recorder reads back sits on the trackbar's last notch.
+            Assert.True(Standins.WaitFor(() => Ui.Run(() => Ui.Field<ThemedLabel>(page, "lblSensitivity").Text) == "11"));
         }
 
         [Fact]
