@@ -81,7 +81,7 @@ namespace GalveRen.GUI
                 try
                 {
                     // Typed values parse with the current culture. If either fails, Coordinates
-                    // keeps its previous value and the dialog still returns OK.
+                    // keeps its previous value and the dialog stays open for them to be corrected.
                     Coordinates = new GlobalCoordinate()
                     {
                         Latitude = decimal.Parse(txtLatitude.Text),
@@ -90,6 +90,7 @@ namespace GalveRen.GUI
                 }
                 catch
                 {
+                    return;
                 }
                 DialogResult = DialogResult.OK;
             }

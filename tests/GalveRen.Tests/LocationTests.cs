@@ -59,23 +59,24 @@ namespace GalveRen.Tests
         {
             var dialog = Ui.Run(() => { var f = new frmFindLocation(); f.Show(); return f; });
             Assert.True(Standins.WaitFor(() => Ui.Run(() => Ui.Field<TableLayoutPanel>(dialog, "tableLayoutPanel1").Visible)));
+            // A latitude typed wrong keeps the dialog open, to be corrected.
+            Ui.Run(() =>
+            {
+                Ui.Field<ThemedTextBox>(dialog, "txtLatitude").Text = "north";
+                Ui.Field<ThemedTextBox>(dialog, "txtLongitude").Text = "151.21";
+                Ui.Field<ThemedButton>(dialog, "btnOk").PerformClick();
+            });
+            Assert.NotEqual(DialogResult.OK, dialog.DialogResult);
+            Assert.True(Ui.Run(() => dialog.Visible));
+
             Ui.Run(() =>
             {
                 Ui.Field<ThemedTextBox>(dialog, "txtLatitude").Text = "-33.87";
-                Ui.Field<ThemedTextBox>(dialog, "txtLongitude").Text = "151.21";
                 Ui.Field<ThemedButton>(dialog, "btnOk").PerformClick();
             });
             Assert.Equal(DialogResult.OK, dialog.DialogResult);
             Assert.Equal(-33.87m, dialog.Coordinates.Latitude);
             Assert.Equal(151.21m, dialog.Coordinates.Longitude);
-
-            // A latitude typed wrong leaves the coordinates as they were.
-            Ui.Run(() =>
-            {
-                Ui.Field<ThemedTextBox>(dialog, "txtLatitude").Text = "north";
-                Ui.Field<ThemedButton>(dialog, "btnOk").PerformClick();
-            });
-            Assert.Equal(-33.87m, dialog.Coordinates.Latitude);
         }
     }
 }
