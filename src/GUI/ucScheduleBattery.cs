@@ -568,8 +568,9 @@ namespace GalveRen.GUI
             // covers the truncation of the uint cast.
             schedule.FreeSectorsPerNight = (uint)(ExpressBatteryEstimate.RecordingSectorsPerSec * recording_rate
                 * ucRecordTimes1.TotalPeriod.TotalSeconds) + 1;
-            // Example: a 14-day span gives 1e6 / 14 = 71428 sectors.
-            schedule.DefaultTable.MaxSectors = (uint)(1e6 / last.Subtract(first).TotalDays);
+            // Example: a 14-day span gives 1e6 / 14 = 71428 sectors; a single night counts as one
+            // day rather than dividing by zero.
+            schedule.DefaultTable.MaxSectors = (uint)(1e6 / Math.Max(1.0, last.Subtract(first).TotalDays));
 
             TimeSpan t1start = ucRecordTimes1.T1Start;
             TimeSpan t1end = ucRecordTimes1.T1End;
