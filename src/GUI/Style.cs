@@ -154,8 +154,8 @@ namespace GalveRen.GUI {
 							r = t;
 							first = false;
 						} else {
-							if (t.X < r.X) { r.X = t.X; }
-							if (t.Y < r.Y) { r.Y = t.Y; }
+							if (t.X < r.X) { r.Width += r.X - t.X; r.X = t.X; }
+							if (t.Y < r.Y) { r.Height += r.Y - t.Y; r.Y = t.Y; }
 							if (t.Bottom > r.Bottom) { r.Height = t.Bottom - r.Y; }
 							if (t.Right > r.Right) { r.Width = t.Right - r.X; }
 						}
@@ -181,7 +181,7 @@ namespace GalveRen.GUI {
 			//highlight...
 			if (this.Enabled) {
 				Rectangle r = this.HighlightRect;
-				g.FillRectangle(new SolidBrush(this.Colour), r);
+				using (Brush b = new SolidBrush(this.Colour)) { g.FillRectangle(b, r); }
 			}
 
 			//handle labels manually

@@ -211,13 +211,14 @@ namespace GalveRen.GUI
             if (!string.IsNullOrEmpty(text))
             {
                 using (var f = new Font(Font.FontFamily, 8))
+                using (var b = new SolidBrush(p.Color))
                 {
                     
                     var size = g.MeasureString(text, f);
                     // The label goes right of the tick in the left half and left of it in the
                     // right half, so it stays inside the strip.
                     float left = x < Width / 2 ? x + 10 : x - size.Width - 10;
-                    g.DrawString(text, f, new SolidBrush(p.Color), left, (Height/2)-8);
+                    g.DrawString(text, f, b, left, (Height/2)-8);
                 }
             }
             g.DrawImage(icon, x - 12, 4, 24, 24);
