@@ -25,12 +25,12 @@ namespace GalveRen.GUI
         {
             base.OnPaint(e);
 
-            Rectangle match_box = lblSoftwareVersion.RectangleToScreen(lblSoftwareVersion.DisplayRectangle);
+            Rectangle match_box = RectangleToClient(lblSoftwareVersion.RectangleToScreen(lblSoftwareVersion.DisplayRectangle));
             match_box.Inflate(10, 10);
             match_box.Offset(0, 50);
 
+            using (Brush b = new SolidBrush(Color.FromArgb(177, 255, 100))) { e.Graphics.FillRectangle(b, match_box); }
             e.Graphics.DrawRectangle(Pens.Black, match_box);
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(177, 255, 100)), match_box);
 
             e.Graphics.DrawRectangle(Pens.Red, 10, 10, 50, 50);
         }
@@ -135,7 +135,9 @@ namespace GalveRen.GUI
                 return;
             }
 
-            progressBar1.Style = ProgressBarStyle.Blocks;
+            // Without a content length the total is -1, and the bar runs as a marquee instead.
+            progressBar1.Style = e.TotalBytesToReceive < 0 ? ProgressBarStyle.Marquee : ProgressBarStyle.Blocks;
+            if (e.TotalBytesToReceive < 0) return;
             progressBar1.Maximum = (int)e.TotalBytesToReceive;
             progressBar1.Value = (int)e.BytesReceived;
         }
