@@ -455,7 +455,8 @@ namespace GalveRen
                         (int)myHID.Capabilities.InputReportByteLength,
                         true); // Open in asynchronous(overlapped) mode
 
-                    rx_event = new ManualResetEvent(false);
+                    // A reconnect keeps the event it already has, so no handle is left unclosed.
+                    if (rx_event == null) rx_event = new ManualResetEvent(false);
                 }
                 else
                 {
