@@ -217,8 +217,8 @@ namespace GalveRen
                 {
                     // Only the recorder's vendor and product ids count; any other HID device is
                     // rejected.
-                    if (myHID.DeviceAttributes.VendorID == HPR_VID &&
-                        myHID.DeviceAttributes.ProductID == HPR_PID)
+                    if (myHID.DeviceAttributes.VendorID == BOOTLOADER_VID &&
+                        myHID.DeviceAttributes.ProductID == BOOTLOADER_PID)
                     {
                         ret = true;
                     }
@@ -355,7 +355,7 @@ namespace GalveRen
             // Any other notification type yields an empty path.
             return string.Empty;
         }
-        #region "Anchor 1"
+        #region "Devices"
 
         private static DeviceManagement devMan = new DeviceManagement();
         private static Hid myHID = new Hid();
@@ -366,8 +366,8 @@ namespace GalveRen
         #endregion
 
         #region "Private variables"
-        private const int HPR_VID = 8743;
-        private const int HPR_PID = 61443;
+        private const int BOOTLOADER_VID = 8743;
+        private const int BOOTLOADER_PID = 61443;
 
         // constants
         private const int HEADER_SIZE = 4;
@@ -709,15 +709,15 @@ namespace GalveRen
         /// </summary>
         private int sector_start(int sector)
         {
-            if (sector < 63)
+            if (sector < SECTOR_START)
             {
                 return -1;
             }
-            else if (sector == 63)
+            else if (sector == SECTOR_START)
             {
                 return HEADER_SIZE;
             }
-            return HEADER_SIZE + 32 + (((sector - 63) - 1) * 512);
+            return HEADER_SIZE + SECTOR_1_SIZE + (((sector - SECTOR_START) - 1) * SECTOR_SIZE);
         }
         private byte[] send_memory_block(ushort offset, byte[] data)
         {
@@ -769,7 +769,7 @@ namespace GalveRen
             byte[] fill = new byte[] { FILL_VAL }; // unused values
             // The CRC always covers 512 bytes, padding short sectors with 0xFF, so sector 63 is
             // checked as 32 data bytes plus 480 fill bytes. Only the real data is sent.
-            while (offset < 512)
+            while (offset < SECTOR_SIZE)
             {
                 crc.Update(fill);
                 offset++;
