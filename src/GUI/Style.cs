@@ -6,7 +6,7 @@ using System.Drawing;
 
 namespace GalveRen.GUI {
 	/// <summary>
-	/// Themed Radion Button following Anabat Colour Scheme
+	/// Themed Radio Button following Anabat Colour Scheme
 	/// </summary>
 	class ThemedRadio : RadioButton {
 
@@ -22,7 +22,7 @@ namespace GalveRen.GUI {
 		/// <summary>
 		/// Anabat Charcoal
 		/// </summary>
-		public static Color DefaultForeColor { get { return Style.AnabatCharcoal; } }
+		public static new Color DefaultForeColor { get { return Style.AnabatCharcoal; } }
 	}
 
 	/// <summary>
@@ -77,7 +77,7 @@ namespace GalveRen.GUI {
 		/// <summary>
 		/// Anabat Charcoal
 		/// </summary>
-		public static Color DefaultForeColor { get { return Style.AnabatCharcoal; } }
+		public static new Color DefaultForeColor { get { return Style.AnabatCharcoal; } }
 	}
 
 	/// <summary>
