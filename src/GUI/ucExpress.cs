@@ -751,12 +751,12 @@ namespace GalveRen.GUI
             programming_display();
         }
 
-        private void start_programming(ExpressBootloader express)
+        private void start_programming(ExpressBootloader bootloader)
         {
             // Set before reprogram_device, whose worker reads binfile.
             binfile = Resources.ExpressFirmware;
             programming_display();
-            reprogram_device(express);
+            reprogram_device(bootloader);
         }
 
         private void programming_display()
@@ -808,12 +808,9 @@ namespace GalveRen.GUI
         private void reprogram_complete(bool success)
         {
             // Reprogramming finished
-            MethodInvoker m = null;
             if (this.InvokeRequired)
             {
-                if (m == null)
-                    m = new MethodInvoker(() => { reprogram_complete(success); });
-                this.BeginInvoke(m);
+                this.BeginInvoke(new MethodInvoker(() => { reprogram_complete(success); }));
                 return; 
             }
 
