@@ -258,7 +258,7 @@ namespace GalveRen.GUI
             int hi;
             // Maps T1A..T2B to 0..3. In sun mode these index the quarters between ticks; in clock
             // mode they index the four window edges.
-            if ((int)Hover >= (int)HoverItem.T1A && (int)Hover <= (int)HoverItem.T2B)
+            if (Hover >= HoverItem.T1A && Hover <= HoverItem.T2B)
                 hi = (int)Hover - (int)HoverItem.T1A;
             else hi = -1;
             if (-1 < hi)
@@ -289,7 +289,7 @@ namespace GalveRen.GUI
             }
             // The control's Text is drawn only while nothing is hovered, so it never overlaps a
             // sun label.
-            if ((int) Hover == (int) HoverItem.None)
+            if (Hover == HoverItem.None)
             {
                 using (var f = new Font(Font.FontFamily, 8))
                 {
@@ -364,21 +364,21 @@ namespace GalveRen.GUI
 
         private void ucRecordTimes_MouseMove(object sender, MouseEventArgs e)
         {
-            int hitA = (int) sunset_x();
-            int hitB = (int) sunrise_x();
+            float sunset_tick = sunset_x();
+            float sunrise_tick = sunrise_x();
             if (TimesRelativeToSun)
             {
                 // A 20-pixel band centred on each sun tick hovers the sun itself. The rest of each
                 // quarter hovers the window edge in that quarter.
-                if (e.X < hitA - 10)
+                if (e.X < sunset_tick - 10)
                     Hover = HoverItem.T1A;
-                else if (e.X < hitA + 10)
+                else if (e.X < sunset_tick + 10)
                     Hover = HoverItem.Sunset;
                 else if (e.X < Width / 2)
                     Hover = HoverItem.T1B;
-                else if (e.X < hitB - 10)
+                else if (e.X < sunrise_tick - 10)
                     Hover = HoverItem.T2A;
-                else if (e.X < hitB + 10)
+                else if (e.X < sunrise_tick + 10)
                     Hover = HoverItem.Sunrise;
                 else if (e.X < Width)
                     Hover = HoverItem.T2B;
@@ -405,13 +405,13 @@ namespace GalveRen.GUI
             Hover = HoverItem.None;
         }
 
-        private HoverItem hi;
+        private HoverItem hover;
 
         /// <summary>
         /// Repaints only on change, so mouse moves within one region cause no redraw.
         /// </summary>
-        private HoverItem Hover { get { return hi; } set { if (hi == value) return;
-            hi = value; Invalidate(); } }
+        private HoverItem Hover { get { return hover; } set { if (hover == value) return;
+            hover = value; Invalidate(); } }
 
         protected override void Dispose(bool disposing)
         {
