@@ -240,8 +240,8 @@ namespace GalveRen.GUI
                     SolarTimes suntimes = new SolarTimes(location.Value.Latitude, location.Value.Longitude,
                         dateFrom.Value, timezone.Value.TotalMinutes);
 
-                    ucRecordTimes1.Sunrise = TimeSpan.FromHours(suntimes.Sunrise.TotalHours);
-                    ucRecordTimes1.Sunset = TimeSpan.FromHours(suntimes.Sunset.TotalHours);
+                    ucRecordTimes1.Sunrise = suntimes.Sunrise;
+                    ucRecordTimes1.Sunset = suntimes.Sunset;
                 }
 
                 if (radDeployPeriod.Checked)
