@@ -340,7 +340,7 @@ namespace GalveRen
             if (devBroadcastHeader.dbch_devicetype == DeviceManagement.NativeMethods.DBT_DEVTYP_DEVICEINTERFACE)
             {
                 // Store the length of the device name
-                int devPathLength = Convert.ToInt32((devBroadcastHeader.dbch_size - 32) / 2);
+                int devPathLength = (devBroadcastHeader.dbch_size - 32) / 2;
                 // Allocate and intialize the memory
                 devBroadcastDeviceInterface.dbcc_name = new char[devPathLength + 1];
                 // The name length is (dbch_size - 32) / 2 characters; a dbch_size of 132 gives 50.
@@ -452,7 +452,7 @@ namespace GalveRen
                     hidData = new FileStream(
                         hidHandle, // file handle
                         FileAccess.ReadWrite,
-                        (int)myHID.Capabilities.InputReportByteLength,
+                        myHID.Capabilities.InputReportByteLength,
                         true); // Open in asynchronous(overlapped) mode
 
                     // A reconnect keeps the event it already has, so no handle is left unclosed.
